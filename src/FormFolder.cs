@@ -81,7 +81,7 @@ namespace Library
 								// Create a node for the folder names found
 
 								CtrlTreeNode n_new = new CtrlTreeNode(
-									f_name.Substring(f_name.LastIndexOf('\\') + 1), false);
+									f_name.Substring(f_name.LastIndexOf(Path.DirectorySeparatorChar) + 1), false);
 
 								n_new.MyTip = f_name;
 
@@ -380,7 +380,7 @@ namespace Library
 			{
 				// The drive name is cut to the text up to and including the colon, for example
 				// "C:\" becomes "C:". This keeps PathName consistent with the parts produced by
-				// splitting a path at backslashes.
+				// splitting a path at the separator.
 				CtrlTreeNode n_drive = new CtrlTreeNode(d.Substring(0, d.IndexOf(':') + 1), false);
 
 				n_drive.MyTip = d;
@@ -405,7 +405,7 @@ namespace Library
 				string name = string.Empty;
 
 				// Builds the path by walking from the selected node up to the root, prepending
-				// each node's text and a backslash. For drive node "C:" with child "Temp" this
+				// each node's text and the separator. For drive node "C:" with child "Temp" this
 				// gives "C:\Temp\". With nothing selected it returns an empty string.
 				for (CtrlTreeBase n = TreeFolder.NodeSelected; n != null; n = n.Parent)
 				{
@@ -413,7 +413,7 @@ namespace Library
 					{
 						CtrlTreeNode o = (CtrlTreeNode)n;
 
-						name = o.MyText + '\\' + name;
+						name = o.MyText + Path.DirectorySeparatorChar + name;
 					}
 				}
 
@@ -434,7 +434,7 @@ namespace Library
 
 				CtrlTreeBase parent = TreeFolder.Root;
 
-				foreach (string node_text in path_left.Split('\\'))
+				foreach (string node_text in path_left.Split(Path.DirectorySeparatorChar))
 				{
 					bool found = false;
 
