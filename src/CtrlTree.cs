@@ -263,9 +263,11 @@ namespace Library
 
 					if (ShowLines)
 					{
-						g.DrawLine(line, glyph.X + r.Height / 2, r.Top, glyph.X + r.Height / 2, r.Bottom);
+						int c = glyph.X + r.Height / 2;
 
-						g.DrawLine(line, glyph.X + r.Height / 2, r.Y + r.Height / 2, x, r.Y + r.Height / 2);
+						g.DrawLine(line, c, r.Top, c, r.Bottom);
+
+						g.DrawLine(line, c, r.Y + r.Height / 2, x, r.Y + r.Height / 2);
 					}
 
 					if (n.NodeCount > 0)
