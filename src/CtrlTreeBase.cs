@@ -47,6 +47,19 @@ namespace Library
 			}
 		}
 
+		/// <summary>
+		/// Remove all child nodes.
+		/// </summary>
+		public void NodeClear()
+		{
+			nodes.Clear();
+
+			if (Owner != null)
+			{
+				Owner.Arrange();
+			}
+		}
+
 		internal CtrlTree Owner
 		{
 			get { return Parent == null ? Tree : Parent.Owner; }

@@ -67,6 +67,9 @@ namespace Library
 
 					try
 					{
+						// Nodes left by a listing that failed part way are removed before it is tried again.
+						n.NodeClear();
+
 						// Try to get the list of folders in the selected folder
 
 						string[] f_list = Directory.GetDirectories(PathName, "*");
